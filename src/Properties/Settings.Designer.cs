@@ -12,5 +12,23 @@ namespace Realtime.Common.Toolkit.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string SomeSuch1 {
+            get {
+                return ((string)(this["SomeSuch1"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string SomeSuch {
+            get {
+                return ((string)(this["SomeSuch"]));
+            }
+        }
     }
 }
