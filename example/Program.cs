@@ -20,6 +20,7 @@ namespace Realtime.Common.Toolkit.Example
 
             Console.WriteLine("Text between brackets of 'Layer [Walls] 01': " + "Layer [Walls] 01".GetStringBetween("[", "]"));
             Console.WriteLine("Version: " + UtilityLibrary.VersionLabel() + " build " + UtilityLibrary.BuildLabel());
+            Console.WriteLine("Last published build: " + WebTools.GetLastUpdateAsync().Result.Trim());
         }
     }
 }

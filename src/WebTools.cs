@@ -23,7 +23,7 @@ namespace Realtime.Common.Toolkit
         public static async Task<string> GetLastUpdateAsync()
         {
             string lstrReturn = "Unable to contact Realtime server";
-            string strWebAddress = "https://www.vendor.example";
+            string strWebAddress = Properties.Settings.Default.UpdateWebAddress;
 
             try
             {
@@ -51,7 +51,7 @@ namespace Realtime.Common.Toolkit
             string lstrReturn = string.Empty;
             WebClient lClient = new WebClient();
 
-            string strFullURL = "ftp://ftp.vendor.example" + "/CurrentBuild.txt";
+            string strFullURL = Properties.Settings.Default.UpdateFtpAddress + "/CurrentBuild.txt";
             lClient.Credentials = new NetworkCredential("updates@vendor.example", StringTools.GetSomeSuch());
 
             try

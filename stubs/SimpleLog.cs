@@ -10,7 +10,7 @@ namespace SimpleLogger
     {
         public static string LogFile
         {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SimpleLog.log"); }
+            get { return Path.Combine(Path.GetDirectoryName(typeof(SimpleLog).Assembly.Location), "SimpleLog.log"); }
         }
 
         /// <summary>

@@ -30,5 +30,23 @@ namespace Realtime.Common.Toolkit.Properties {
                 return ((string)(this["SomeSuch"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.vendor.example")]
+        public string UpdateWebAddress {
+            get {
+                return ((string)(this["UpdateWebAddress"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("ftp://ftp.vendor.example")]
+        public string UpdateFtpAddress {
+            get {
+                return ((string)(this["UpdateFtpAddress"]));
+            }
+        }
     }
 }
