@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading.Tasks;
 using Realtime.Common.Toolkit;
 using Realtime.Common.Toolkit.Properties;
 using Xunit;
@@ -26,12 +27,12 @@ namespace Realtime.Common.Toolkit.Tests
         #region J11 J12 last published build
 
         [Fact]
-        public void GetLastUpdateAsync_ReadsServedBuild_OrUnableToContact()
+        public async Task GetLastUpdateAsync_ReadsServedBuild_OrUnableToContact()
         {
-            Assert.Equal(mstrPublished, WebTools.GetLastUpdateAsync().Result);
+            Assert.Equal(mstrPublished, await WebTools.GetLastUpdateAsync());
 
             Settings.Default["UpdateWebAddress"] = "http://127.0.0.1:9";
-            Assert.Equal("Unable to contact Realtime server", WebTools.GetLastUpdateAsync().Result);
+            Assert.Equal("Unable to contact Realtime server", await WebTools.GetLastUpdateAsync());
         }
 
         [Fact]
