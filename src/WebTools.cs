@@ -27,11 +27,12 @@ namespace Realtime.Common.Toolkit
 
             try
             {
-                HttpClient hc = new HttpClient();
+                using (HttpClient hc = new HttpClient())
+                {
+                    Uri lURI = new Uri(strWebAddress + "/current_build/CurrentBuild.txt");
 
-                Uri lURI = new Uri(strWebAddress + "/current_build/CurrentBuild.txt");
-
-                lstrReturn = await hc.GetStringAsync(lURI);
+                    lstrReturn = await hc.GetStringAsync(lURI);
+                }
             }
             catch (Exception exc)
             {
@@ -63,6 +64,10 @@ namespace Realtime.Common.Toolkit
             {
                 SimpleLogger.SimpleLog.Log(exc, true);
             }
+            finally
+            {
+                lClient.Dispose();
+            }
 
             return lstrReturn;
         }
@@ -82,7 +87,7 @@ namespace Realtime.Common.Toolkit
             var buffer = new byte[bufferSize];
             new Random().NextBytes(buffer);
 
-            var pinger = new Ping();
+            using (var pinger = new Ping())
             for (int ttl = 1; ttl <= maxTTL; ttl++)
             {
                 // With DontFragment set, a hop needing to fragment the packet reports
@@ -234,8 +239,8 @@ namespace Realtime.Common.Toolkit
 
         /// <summary>
         /// Blocks on .Result throughout. Each row of the page's first table after the header names
-        /// a folder in cell 0 and a title in cell 1; every link in the row is saved as
-        /// "title.linktext", and existing files are kept.
+        /// a folder in cell 0 and a title in cell 1; every link in the row that answers with a
+        /// success status is saved as "title.linktext", and existing files are kept.
         /// </summary>
         private static void DownloadBooks(string[] args)
         {
@@ -265,7 +270,7 @@ namespace Realtime.Common.Toolkit
 
                         using (var client = new HttpClient())
                         {
-                            var data = client.GetAsync(a.Attributes["href"].Value).Result.Content.ReadAsByteArrayAsync().Result;
+                            var data = client.GetAsync(a.Attributes["href"].Value).Result.EnsureSuccessStatusCode().Content.ReadAsByteArrayAsync().Result;
                             if (!File.Exists(Path.Combine(directory, categoryDirectory, fileName)))
                             {
                                 File.WriteAllBytes(Path.Combine(directory, categoryDirectory, fileName), data);
