@@ -27,7 +27,7 @@ namespace Realtime.Common.Toolkit.Tests
             Directory.Delete(mstrFolder, true);
         }
 
-        #region J1 licence file
+        #region Licence file
 
         [Fact]
         public void GetLicenceInfo_NoFile_GivesNoLicenseFileAndEmptyParts()
@@ -73,7 +73,7 @@ namespace Realtime.Common.Toolkit.Tests
         }
 
         #endregion
-        #region J2 licence validation
+        #region Licence validation
 
         [Fact]
         public void IsLicenceValid_Matching_WritesValidatedFileThatLaterRunsRead()
@@ -120,7 +120,7 @@ namespace Realtime.Common.Toolkit.Tests
         }
 
         #endregion
-        #region J3 command gate
+        #region Command gate
 
         [Fact]
         public void CommandProceed_NoLicence_RefusedBehindLicensing()
@@ -138,7 +138,7 @@ namespace Realtime.Common.Toolkit.Tests
         }
 
         #endregion
-        #region J4 post-trial extension, J5 login
+        #region Post-trial extension, login
 
         [Theory]
         [InlineData("2025-06-23", true)]

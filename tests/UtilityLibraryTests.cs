@@ -11,7 +11,7 @@ namespace Realtime.Common.Toolkit.Tests
 {
     public class UtilityLibraryTests
     {
-        #region J7 Windows Forms helpers
+        #region Windows Forms helpers
 
         [Fact]
         public void FormHelpers_OnShownForm()
@@ -117,7 +117,7 @@ namespace Realtime.Common.Toolkit.Tests
         }
 
         #endregion
-        #region J8 error text and wildcards
+        #region Error text and wildcards
 
         [Fact]
         public void ErrorMessage_OfThrownException()
@@ -150,7 +150,7 @@ namespace Realtime.Common.Toolkit.Tests
         }
 
         #endregion
-        #region J9 version labels, J10 console demo
+        #region Version labels, console demo
 
         [Fact]
         public void VersionLabel_BuildLabel_FromEntryAssembly()

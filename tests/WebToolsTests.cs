@@ -24,7 +24,7 @@ namespace Realtime.Common.Toolkit.Tests
             Settings.Default["SomeSuch"] = "stand-in";
         }
 
-        #region J11 J12 last published build
+        #region Last published build
 
         [Fact]
         public async Task GetLastUpdateAsync_ReadsServedBuild_OrUnableToContact()
@@ -45,7 +45,7 @@ namespace Realtime.Common.Toolkit.Tests
         }
 
         #endregion
-        #region J13 reachability and route
+        #region Reachability and route
 
         [Fact]
         public void CheckConnectionPing_Loopback_AndUnresolvableName()
@@ -67,7 +67,7 @@ namespace Realtime.Common.Toolkit.Tests
         }
 
         #endregion
-        #region J14 page text and download
+        #region Page text and download
 
         [Fact]
         public void GetWebResponse_GivesTextWithoutTags_EmptyForMissingHost()
