@@ -9,6 +9,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
+using AngleSharp;
 using AngleSharp.Dom;
 
 
@@ -247,7 +248,7 @@ namespace Realtime.Common.Toolkit
             string baseUrl = "https://blogs.msdn.microsoft.com/mssmallbiz/2017/07/11/largest-free-microsoft-ebook-giveaway-im-giving-away-millions-of-free-microsoft-ebooks-again-including-windows-10-office-365-office-2016-power-bi-azure-windows-8-1-office-2013-sharepo/";
             string directory = @"E:\eBooks\Books";
 
-            var document = AngleSharp.BrowsingContextExtensions.OpenAsync(AngleSharp.BrowsingContext.New(AngleSharp.ConfigurationExtensions.WithDefaultLoader(AngleSharp.Configuration.Default)), baseUrl).Result;
+            var document = BrowsingContext.New(Configuration.Default.WithDefaultLoader()).OpenAsync(baseUrl).Result;
 
             //Skip first result
             foreach (var element in document.QuerySelectorAll("table").First().Children.First().Children.Skip(1))
