@@ -6,7 +6,6 @@ using Infralution.Licensing.Forms;
 using System.Globalization;
 using System.Windows.Forms;
 using Realtime.Common.Resources;
-using Realtime.Common.Toolkit;
 
 
 namespace Realtime.Common.Toolkit
