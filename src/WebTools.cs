@@ -177,15 +177,15 @@ namespace Realtime.Common.Toolkit
         /// </summary>
         public static string GetWebResponse(string pstrRequestURL)
         {
-            WebResponse objRequest;
+            WebResponse objResponse;
             StringBuilder strLines = new StringBuilder("");
             string strReturn = string.Empty;
 
             try
             {
-                objRequest = WebRequest.Create(pstrRequestURL).GetResponse();
-                strLines.Append(RemoveHtml(objRequest));
-                objRequest.Close();
+                objResponse = WebRequest.Create(pstrRequestURL).GetResponse();
+                strLines.Append(RemoveHtml(objResponse));
+                objResponse.Close();
                 strReturn = strLines.ToString();
             }
             catch (Exception exc)
