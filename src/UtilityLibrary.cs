@@ -200,7 +200,7 @@ namespace Realtime.Common.Toolkit
             // false, nothing ends up selected.
             pcboComboBox.Items.Clear();
 
-            //populate the ecobBox
+            //populate the comboBox
             foreach (string strItem in plstComboContents)
             {
                 pcboComboBox.Items.Add(strItem);
